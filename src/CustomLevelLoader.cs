@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CustomLevelLoader {
+
+	public static void LoadLevel (int level) {
+		Application.LoadLevel(level);
+	}
+}
