@@ -51,6 +51,9 @@ public class GUICtrl : MonoBehaviour {
 			bestScore = 0;
 		}
 		buttons.SetActive(true);
+		if (showGuide) {
+			ShowGuide();
+		}
 	}
 
 	void Update () {

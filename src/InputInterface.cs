@@ -78,8 +78,9 @@ public class InputInterface : MonoBehaviour {
 	}
 	
 	void FixedUpdate () {
-		
-	
+		if (p1InputController != null) {
+			UpdateButInput();
+		}
 	}
 	
 	/// <summary>

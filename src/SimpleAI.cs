@@ -61,6 +61,7 @@ public class SimpleAI : MonoBehaviour
 
     void Start()
     {
+        SimpleAIInit();
     }
 
     // Update is called once per frame
