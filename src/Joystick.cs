@@ -54,9 +54,11 @@ public class Joystick : MonoBehaviour {
 	}
 	
 	void Update () {
-		// In the editor the mouse pass runs second and overrides the touch result; both share
-		// isActive.
-		tmp = CheckJoysticInput();
+		// In the editor only the mouse pass runs: the touch pass would release the stick, as it
+		// finds no touch, since both share isActive.
+		if(!Application.isEditor){
+			tmp = CheckJoysticInput();
+		}
 		if(isActive){
 			hor = tmp.horizontal;
 			vert = tmp.vertical;

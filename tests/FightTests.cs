@@ -4,10 +4,11 @@ using UnityEngine;
 using Xunit;
 
 public class FightTests : SceneTest {
-	GlobalInfo config = Scenes.Configure();
+	GlobalInfo config;
 	Scenes.Fight f;
 
 	public FightTests () {
+		config = Scenes.Configure();
 		f = Scenes.BuildFight(config.characters[0], config.characters[1]);
 	}
 

@@ -23,15 +23,21 @@ namespace UnityEngine {
 				b.started = true;
 				b.Send("Start");
 			}
-			foreach (MonoBehaviour b in Live()) b.Send("FixedUpdate");
-			foreach (MonoBehaviour b in Live()) b.Send("Update");
+			Send("FixedUpdate");
+			Send("Update");
 			foreach (MonoBehaviour b in Live()) b.RunCoroutines();
-			foreach (MonoBehaviour b in Live()) b.Send("OnGUI");
+			Send("OnGUI");
 			Input.keysDown.Clear();
 			Input.mouseButtonsDown.Clear();
 			if (Application.loading) {
 				Application.loading = false;
 				foreach (GameObject go in scene.ToArray()) Object.Destroy(go);
+			}
+		}
+
+		static void Send (string message) {
+			foreach (MonoBehaviour b in Live()) {
+				if (b.started) b.Send(message);
 			}
 		}
 
