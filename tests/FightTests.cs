@@ -123,6 +123,8 @@ public class FightTests : SceneTest {
 	public void HudShowsTimerBarsMarkersAndPause () {
 		Begin();
 		Assert.Equal("60", f.gui.tmr.text);
+		UFE.OnTimer(59.5f);
+		Assert.Equal("60", f.gui.tmr.text);
 		UFE.OnTimer(58.5f);
 		Assert.Equal("58", f.gui.tmr.text);
 		config.characters[1].currentLifePoints = 250f;
