@@ -29,7 +29,7 @@ public static class Scenes {
 	/// <summary>
 	/// The fight engine's config: fighters (life 1000, gauge 100) and stages, each with a prefab.
 	/// </summary>
-	public static GlobalInfo Configure (int fighters = 8, int stages = 2) {
+	public static GlobalInfo Configure (int fighters = 3, int stages = 2) {
 		GlobalInfo config = new GlobalInfo();
 		config.roundOptions.timer = 60f;
 		config.characters = new CharacterInfoUFE[fighters];
@@ -47,7 +47,7 @@ public static class Scenes {
 		return config;
 	}
 
-	public static Menu BuildMenu (int fighters = 8, int stages = 2) {
+	public static Menu BuildMenu (int fighters = 3, int stages = 2) {
 		Application.loadedLevelName = "menu";
 		Configure(fighters, stages);
 		Menu m = new Menu();

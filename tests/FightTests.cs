@@ -25,6 +25,19 @@ public class FightTests : SceneTest {
 		return c.buttons.Exists(b => c.inputs[b].button);
 	}
 
+	/// <summary>
+	/// Player 2 close to player 1, the fight's action button pressed each frame.
+	/// </summary>
+	void AttackFromClose (bool jumping) {
+		f.p2Controls.transform.position = new Vector3(-0.5f, 0f, 0f);
+		f.p2Controls.GetComponent<PhysicsScript>().jumping = jumping;
+		for (int i = 0; i < 6; i++) {
+			Frames(1);
+			f.ai.GenerateRandomAttack();
+		}
+		Frames(1);
+	}
+
 	// Job 12, and the AI's fake input relayed by InputInterface (job 10).
 	[Fact]
 	public void ComputerClosesInJumpsAndAttacks () {
@@ -35,13 +48,7 @@ public class FightTests : SceneTest {
 		Assert.Equal(-1f, Axis(f.p2Input, true).axisRaw);
 		Assert.Equal(1f, Axis(f.p2Input, false).axisRaw);
 
-		f.p2Controls.transform.position = new Vector3(-0.5f, 0f, 0f);
-		f.p2Controls.GetComponent<PhysicsScript>().jumping = true;
-		for (int i = 0; i < 6; i++) {
-			Frames(1);
-			f.ai.GenerateRandomAttack();
-		}
-		Frames(1);
+		AttackFromClose(true);
 		Assert.True(AnyPressed(f.p2Input));
 		f.ai.P1ButtonPress();
 		Assert.True(AnyPressed(f.p1Input));
@@ -67,13 +74,7 @@ public class FightTests : SceneTest {
 		f.ai.blockChance = 100;
 		Begin();
 		UFE.OnTimer(59f);
-		f.p2Controls.transform.position = new Vector3(-0.5f, 0f, 0f);
-		f.p2Controls.GetComponent<PhysicsScript>().jumping = jumping;
-		for (int i = 0; i < 6; i++) {
-			Frames(1);
-			f.ai.GenerateRandomAttack();
-		}
-		Frames(1);
+		AttackFromClose(jumping);
 		Assert.Equal(attacks, AnyPressed(f.p2Input));
 	}
 
