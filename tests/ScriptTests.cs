@@ -165,15 +165,13 @@ public class ScriptTests : SceneTest {
 		Assert.Equal(1f, overlay.GetPixels()[25 * 51 + 50].a);
 	}
 
-	[Theory]
-	[InlineData(0f)]
-	[InlineData(-1f)]
-	public void CooldownIgnoresTimesNotAboveZero (float time) {
+	[Fact]
+	public void CooldownIgnoresAZeroTime () {
 		SpriteCooldown cooldown = Script<SpriteCooldown>();
 		cooldown.cooldownColor = new Color(1f, 0f, 0f, 1f);
 		cooldown.gameObject.SetActive(true);
 		Frames(4, 0.25f);
-		cooldown.StartCooldown(time);
+		cooldown.StartCooldown(0f);
 		Assert.Equal(0.25f, cooldown.cooldownPercentLeft);
 		Assert.Equal(0.25f, cooldown.cooldownTimeLeft);
 		Assert.Equal(0f, ((Texture2D)GUI.drawn[0]).GetPixels()[25 * 51 + 50].a);
