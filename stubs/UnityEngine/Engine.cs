@@ -120,9 +120,9 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum KeyCode { None, UpArrow, DownArrow, LeftArrow, RightArrow, Q, E, Space }
+	public enum KeyCode { UpArrow, DownArrow, LeftArrow, RightArrow, Q, E, Space }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved }
 
 	public struct Touch {
 		public int fingerId;
