@@ -144,13 +144,19 @@ public class ScriptTests : SceneTest {
 		Assert.False(end.gameObject);
 	}
 
-	// Job 19. Frames of a quarter second over the first, one-second cooldown.
-	[Fact]
-	public void CooldownErasesTheOverlayInAngleOrderThenRestarts () {
+	// Job 19. Frames of a quarter second over the first, one-second cooldown, until a quarter is
+	// left.
+	SpriteCooldown QuarterLeft () {
 		SpriteCooldown cooldown = Script<SpriteCooldown>();
 		cooldown.cooldownColor = new Color(1f, 0f, 0f, 1f);
 		cooldown.gameObject.SetActive(true);
 		Frames(4, 0.25f);
+		return cooldown;
+	}
+
+	[Fact]
+	public void CooldownErasesTheOverlayInAngleOrderThenRestarts () {
+		SpriteCooldown cooldown = QuarterLeft();
 		Texture2D overlay = (Texture2D)Assert.Single(GUI.drawn);
 		Assert.Equal(51, overlay.width);
 		Assert.Equal(0.25f, cooldown.cooldownPercentLeft);
@@ -167,10 +173,7 @@ public class ScriptTests : SceneTest {
 
 	[Fact]
 	public void CooldownIgnoresAZeroTime () {
-		SpriteCooldown cooldown = Script<SpriteCooldown>();
-		cooldown.cooldownColor = new Color(1f, 0f, 0f, 1f);
-		cooldown.gameObject.SetActive(true);
-		Frames(4, 0.25f);
+		SpriteCooldown cooldown = QuarterLeft();
 		cooldown.StartCooldown(0f);
 		Assert.Equal(0.25f, cooldown.cooldownPercentLeft);
 		Assert.Equal(0.25f, cooldown.cooldownTimeLeft);
