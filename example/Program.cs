@@ -19,7 +19,7 @@ public static class Program {
 	static void Main () {
 		Console.WriteLine("== menu");
 		Scenes.Menu menu = Scenes.BuildMenu();
-		Engine.Frame(0.1f);
+		Frames(1);
 		Selector selector = menu.selector;
 		selector.OnCharButton();
 		selector.NextBotton();
@@ -31,7 +31,7 @@ public static class Program {
 		Console.WriteLine("languages: " + string.Join(", ", menu.languages.items) + "; chosen: " + Localization.language);
 		Console.WriteLine("player 1: fighter " + Array.IndexOf(config.characters, config.p1CharStorage) + ", player 2: fighter " + Array.IndexOf(config.characters, config.p2CharStorage) + ", stage " + Array.IndexOf(config.stages, config.selectedStage));
 		Console.WriteLine("clicks heard: " + menu.audio.played.Count);
-		Engine.Frame(0.1f);
+		Frames(1);
 		Console.WriteLine("level asked for: " + (Application.loadedLevelName == "menu" ? "none" : Level()));
 
 		Console.WriteLine("== fight");

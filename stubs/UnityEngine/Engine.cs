@@ -69,7 +69,6 @@ namespace UnityEngine {
 			Application.loadedLevel = 0;
 			Application.loadedLevelName = null;
 			Application.isEditor = false;
-			GUI.drawn.Clear();
 		}
 	}
 
