@@ -76,7 +76,12 @@ public static class Program {
 		Console.WriteLine("player 1 win marker shown: " + fight.gui.p1win1Txtr.enabled);
 		UFE.OnGameEnds(config.player1Character, config.player2Character);
 		Frames(1);
-		Console.WriteLine("best score " + PlayerPrefs.GetInt("Best Score") + ", win streak " + PlayerPrefs.GetInt("Govno") + ", level asked for: " + Level());
+		Console.WriteLine("best score " + PlayerPrefs.GetInt("Best Score") + ", win streak " + PlayerPrefs.GetInt("Govno") + ", level asked for: " + Level() + ", win screen shown: " + fight.gui.WinLabel.activeSelf);
+		if (fight.gui.WinLabel.activeSelf) {
+			// The win screen's menu button.
+			Application.LoadLevel("menu");
+			Frames(1);
+		}
 
 		Console.WriteLine("== menu again");
 		menu = Scenes.BuildMenu();

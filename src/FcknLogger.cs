@@ -4,13 +4,21 @@ public class FcknLogger : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Logs each UFE match event to the console; the handlers ignore their arguments and
-		// nothing here unsubscribes them.
+		// Logs each UFE match event to the console; the handlers ignore their arguments and are
+		// unsubscribed when the logger is destroyed.
 		UFE.OnGameBegin 	+= new UFE.GameBeginHandler(HandleOnGameBegin);
 		UFE.OnGameEnds 	+= new UFE.GameEndsHandler(HandleOnGameEnds);
 		UFE.OnRoundBegins	+= new UFE.IntHandler(HandleOnRoundBegins);
 		UFE.OnRoundEnds	+= new UFE.GameEndsHandler(HandleOnRoundEnds);
 		UFE.OnTimer 		+= new UFE.TimerHandler(HandleOnTimer);
+	}
+	
+	void OnDestroy () {
+		UFE.OnGameBegin 	-= new UFE.GameBeginHandler(HandleOnGameBegin);
+		UFE.OnGameEnds 	-= new UFE.GameEndsHandler(HandleOnGameEnds);
+		UFE.OnRoundBegins	-= new UFE.IntHandler(HandleOnRoundBegins);
+		UFE.OnRoundEnds	-= new UFE.GameEndsHandler(HandleOnRoundEnds);
+		UFE.OnTimer 		-= new UFE.TimerHandler(HandleOnTimer);
 	}
 	
 	void HandleOnTimer (float time){

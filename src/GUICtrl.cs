@@ -56,6 +56,15 @@ public class GUICtrl : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy () {
+		UFE.OnGameBegin					-= new UFE.GameBeginHandler(this.OnGameBegin);
+		UFE.OnRoundBegins				-= new UFE.IntHandler(this.OnRoundBegins);
+		UFE.OnRoundEnds					-= new UFE.GameEndsHandler(this.OnRoundEnds);
+		UFE.OnGameEnds					-= new UFE.GameEndsHandler(this.OnGameEnds);
+		UFE.OnTimer						-= new UFE.TimerHandler(this.OnTimer);
+		UFE.OnLifePointsChange			-= new UFE.MeterHandler(this.OnLifePointsChange);
+	}
+
 	void Update () {
 		// Only activates the pause container; nothing in this class deactivates it.
 		if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.Pause) {
@@ -127,6 +136,7 @@ public class GUICtrl : MonoBehaviour {
 					PlayerPrefs.SetInt("Govno", PlayerPrefs.GetInt("Govno") + 1);
 					PlayerPrefs.SetInt("skipmenu", 1);
 					CustomLevelLoader.LoadLevel(2);
+					Application.LoadLevel("menu");
 				}
 			}
 			else
@@ -134,10 +144,10 @@ public class GUICtrl : MonoBehaviour {
 				PlayerPrefs.SetInt("Govno", 1);
 				PlayerPrefs.SetInt("skipmenu", 1);
 				CustomLevelLoader.LoadLevel(2);
+				Application.LoadLevel("menu");
 			}
 			PlayerPrefs.Save();
 			
-			Application.LoadLevel("menu");
 			Debug.Log ("ololo you win"+ PlayerPrefs.GetInt("Govno"));
 		}
 		// A player 2 win deletes the counter, so the run starts over.

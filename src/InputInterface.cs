@@ -54,6 +54,10 @@ public class InputInterface : MonoBehaviour {
 		UFE.OnGameBegin	+= new UFE.GameBeginHandler(this.OnGameBegin);
 	}
 	
+	void OnDestroy () {
+		UFE.OnGameBegin	-= new UFE.GameBeginHandler(this.OnGameBegin);
+	}
+	
 	void Start () {
 		p1PhysicsScript = SimpleAI.Instance.p1PhysicsScript;
 	}
@@ -236,7 +240,7 @@ public class InputInterface : MonoBehaviour {
 		
 		foreach (InputReferences key in p2InputController.buttons)
 		{
-			if (key.inputButtonName != "P1Start")
+			if (key.inputButtonName != "P2Start")
 			{
 				if (!p2AttackButtons.ContainsKey(key.inputButtonName))
 				{

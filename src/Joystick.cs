@@ -8,15 +8,15 @@ public class Joystick : MonoBehaviour {
 	public Texture2D fireButtonTexture;
 	
 	/// <summary>
-	/// Areas and sizes are computed once when the component is created and don't follow later
-	/// resolution changes. Only touches starting in the left half activate the stick.
+	/// Areas and sizes are computed once at Start and don't follow later resolution changes. Only
+	/// touches starting in the left half activate the stick.
 	/// </summary>
-	private Rect joystickArea = new Rect(0f, 0f, Screen.width/2, Screen.height);
-	private Rect fireButtonArea = new Rect( Screen.height/2, Screen.width*3/4, Screen.height/8, Screen.height/8);
+	private Rect joystickArea;
+	private Rect fireButtonArea;
 	
-	private float maxRadius = Screen.height/16;
-	private float joyBGSize = Screen.height/4;
-	private float joyFGSize = Screen.height/8;
+	private float maxRadius;
+	private float joyBGSize;
+	private float joyFGSize;
 	
 	private bool isActive = false;
 	
@@ -50,7 +50,12 @@ public class Joystick : MonoBehaviour {
 	}
 	
 	void Start () {
-	
+		joystickArea = new Rect(0f, 0f, Screen.width/2, Screen.height);
+		fireButtonArea = new Rect( Screen.width*3/4, Screen.height/2, Screen.height/8, Screen.height/8);
+		
+		maxRadius = Screen.height/16;
+		joyBGSize = Screen.height/4;
+		joyFGSize = Screen.height/8;
 	}
 	
 	void Update () {

@@ -23,7 +23,7 @@ public class LevelsScrolBar : MonoBehaviour {
 		if(max == 0) {
 			max = 0f;
 		}
-		float startPosition = Scale(-(current.Count/2)*600);
+		float startPosition = -(current.Count/2)*600;
 		for(int i = 0; i < current.Count; i++){
 			current[i].cachedTransform.localPosition = new Vector3(startPosition + i * 600, 0, 0);
 		}

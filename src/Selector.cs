@@ -147,7 +147,8 @@ public class Selector : MonoBehaviour {
 
     /// <summary>
     /// Player 2 is random when duplicates are allowed; otherwise it is the other fighter for two,
-    /// or the index saved under "Govno" (default 0) for more.
+    /// or the index saved under "Govno" (default 0, wrapped) for more, the one after player 1's when that is
+    /// player 1's own.
     /// </summary>
     public void ApplyCharLocSelection()
     {
@@ -170,14 +171,16 @@ public class Selector : MonoBehaviour {
                 {
                     if (PlayerPrefs.HasKey("Govno"))
                     {
-                        globalInf.p2CharStorage = globalInf.characters[PlayerPrefs.GetInt("Govno")];
+                        globalInf.p2CharStorage = globalInf.characters[ClampNumberPro(PlayerPrefs.GetInt("Govno"), chars.Length)];
                     }
                     else globalInf.p2CharStorage = globalInf.characters[0];
+                    if (globalInf.p2CharStorage == globalInf.p1CharStorage)
+                        globalInf.p2CharStorage = globalInf.characters[ClampNumberPro(selectedChar + 1, chars.Length)];
                 }
             }
         }
-        // The stage is picked at random here, independent of the location preview.
-        globalInf.selectedStage = globalInf.stages[Random.Range(0, globalInf.stages.Length)];
+        // The stage is the one the location preview shows.
+        globalInf.selectedStage = globalInf.stages[ClampNumberPro(selectedLoc, locations.Length)];
     }
 
     #endregion

@@ -64,6 +64,14 @@ public class SimpleAI : MonoBehaviour
         SimpleAIInit();
     }
 
+    void OnDestroy()
+    {
+        UFE.OnRoundEnds -= OnRoundEnds;
+        UFE.OnGameBegin -= OnGameBegin;
+        UFE.OnGameEnds -= OnGameEnds;
+		UFE.OnTimer -= OnTimer;
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -125,7 +125,7 @@ public class SpriteCooldown : MonoBehaviour
 
     /// <summary>
     /// Zero or negative times are ignored; otherwise the whole overlay is repainted and the sweep
-    /// starts again at the first sorted pixel.
+    /// starts again from no time elapsed at the first sorted pixel.
     /// </summary>
     public void StartCooldown(float time = 1)
     {
@@ -137,6 +137,7 @@ public class SpriteCooldown : MonoBehaviour
             // speed.
             speed = 1 / time;
             cooldownPercentLeft = 1f;
+            timer = 0;
             lastPixelIndex = 0;
             foreach (var p in finalSortedAngleMap)
             {

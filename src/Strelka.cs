@@ -25,7 +25,7 @@ public class Strelka : MonoBehaviour {
 				}
 
 		// OnLight and OffLight fail if no child Light exists.
-		PLight = this.GetComponentInChildren<Light> ();
+		PLight = this.GetComponentInChildren<Light> (true);
 	}
 	
 	// Update is called once per frame

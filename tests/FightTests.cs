@@ -154,10 +154,16 @@ public class FightTests : SceneTest {
 
 	// Job 8.
 	[Theory]
-	[InlineData(-1, 1)]
-	[InlineData(2, 3)]
-	public void PlayerOneWinCountsTheStreakAndSkipsTheMenu (int streak, int after) {
+	[InlineData(-1, 1, false)]
+	[InlineData(2, 3, true)]
+	public void PlayerOneWinCountsTheStreakAndSkipsTheMenu (int streak, int after, bool reloaded) {
 		if (streak >= 0) PlayerPrefs.SetInt("Govno", streak);
+		if (reloaded) {
+			Begin();
+			Application.LoadLevel("FNgame");
+			Frames(1);
+			f = Scenes.BuildFight(config.characters[0], config.characters[1]);
+		}
 		Begin();
 		UFE.OnGameEnds(config.characters[0], config.characters[1]);
 		Frames(1);
@@ -177,6 +183,7 @@ public class FightTests : SceneTest {
 		Assert.False(f.menu.pauseButton.activeSelf);
 		Assert.False(PlayerPrefs.HasKey("Govno"));
 		Assert.False(PlayerPrefs.HasKey("skipmenu"));
+		Assert.Equal("FNgame", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -35,6 +35,8 @@ public class JoystickTests : SceneTest {
 		Assert.Contains(stick.backgroundTexture, GUI.drawn);
 		Assert.Contains(stick.foregroundTexture, GUI.drawn);
 		Assert.Contains(stick.fireButtonTexture, GUI.drawn);
+		Rect fire = Field<Rect>(stick, "fireButtonArea");
+		Assert.Equal(new[] { 960f, 360f, 90f, 90f }, new[] { fire.x, fire.y, fire.width, fire.height });
 
 		Input.touches = new Touch[0];
 		Frames(1);

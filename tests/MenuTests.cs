@@ -42,11 +42,12 @@ public class MenuTests : SceneTest {
 		AssertShown(fighters, 1);
 		Assert.Same(config.characters[1], config.p1CharStorage);
 		Assert.Same(config.characters[0], config.p2CharStorage);
-		Assert.Contains(config.selectedStage, config.stages);
+		Assert.Same(config.stages[0], config.selectedStage);
 
 		m.selector.OnLocButton();
 		m.selector.NextBotton();
 		AssertShown(stages, 1);
+		Assert.Same(config.stages[1], config.selectedStage);
 		AssertShown(fighters, 1);
 		Assert.Equal(4, m.audio.played.Count);
 	}
@@ -66,6 +67,7 @@ public class MenuTests : SceneTest {
 	[Theory]
 	[InlineData(2, -1, 1)]
 	[InlineData(3, 2, 2)]
+	[InlineData(3, 4, 1)]
 	public void PlayerTwoIsTheOtherFighterOrTheStreaksOne (int fighters, int streak, int opponent) {
 		if (streak >= 0) PlayerPrefs.SetInt("Govno", streak);
 		Scenes.Menu m = Scenes.BuildMenu(fighters, 2);

@@ -62,14 +62,15 @@ public class ScriptTests : SceneTest {
 	[Fact]
 	public void StripScrollsWithTheMouseAndEnlargesTheCentreItem () {
 		LevelsScrolBar strip = Strip(0f);
-		Assert.Equal(598.8f, strip.current[1].cachedTransform.localPosition.x, 3);
-		Assert.Equal(1f, strip.current[0].transform.localScale.x);
-		Assert.Equal(0.75f, strip.current[1].transform.localScale.x);
+		Assert.Equal(-600f, strip.current[0].cachedTransform.localPosition.x);
+		Assert.Equal(0f, strip.current[1].cachedTransform.localPosition.x);
+		Assert.Equal(0.75f, strip.current[0].transform.localScale.x);
+		Assert.Equal(1f, strip.current[1].transform.localScale.x);
 		Input.mousePosition = new Vector3(260f, 0f, 0f);
 		Frames(1);
 		Assert.Equal(-240f * 5f / 720f, strip.transform.position.x, 4);
-		Assert.Equal(0.75f, strip.current[0].transform.localScale.x);
-		Assert.Equal(1f, strip.current[1].transform.localScale.x);
+		Assert.Equal(0.75f, strip.current[1].transform.localScale.x);
+		Assert.Equal(1f, strip.current[2].transform.localScale.x);
 	}
 
 	[Theory]
@@ -172,11 +173,15 @@ public class ScriptTests : SceneTest {
 	}
 
 	[Fact]
-	public void CooldownIgnoresAZeroTime () {
+	public void CooldownIgnoresAZeroTimeAndStartsANewOneAfresh () {
 		SpriteCooldown cooldown = QuarterLeft();
 		cooldown.StartCooldown(0f);
 		Assert.Equal(0.25f, cooldown.cooldownPercentLeft);
 		Assert.Equal(0.25f, cooldown.cooldownTimeLeft);
 		Assert.Equal(0f, ((Texture2D)GUI.drawn[0]).GetPixels()[25 * 51 + 50].a);
+		cooldown.StartCooldown(2f);
+		Frames(1, 0.25f);
+		Assert.Equal(1f, cooldown.cooldownPercentLeft);
+		Assert.Equal(1f, ((Texture2D)GUI.drawn[0]).GetPixels()[25 * 51 + 50].a);
 	}
 }

@@ -77,9 +77,25 @@ namespace UnityEngine {
 		public static float timeScale = 1f;
 	}
 
+	/// <summary>
+	/// As in the engine, the size can't be read while a script is constructed (in a field
+	/// initializer).
+	/// </summary>
 	public static class Screen {
-		public static int width = 1280;
-		public static int height = 720;
+		internal static bool constructing;
+
+		public static int width {
+			get { return Size(1280); }
+		}
+
+		public static int height {
+			get { return Size(720); }
+		}
+
+		static int Size (int value) {
+			if (constructing) throw new InvalidOperationException("Screen is read in a script's constructor");
+			return value;
+		}
 	}
 
 	/// <summary>

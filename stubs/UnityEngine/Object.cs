@@ -40,16 +40,21 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// At once: a component leaves its object, an object leaves the scene.
+		/// At once: a component leaves its object, an object leaves the scene; scripts that woke
+		/// get OnDestroy.
 		/// </summary>
 		public static void Destroy (Object obj) {
 			if (!obj) return;
 			obj.destroyed = true;
 			if (obj is Component c) {
 				c.gameObject.components.Remove(c);
+				if (c is MonoBehaviour b && b.awake) b.Send("OnDestroy");
 			} else if (obj is GameObject go) {
 				Engine.scene.Remove(go);
-				foreach (Component part in go.components) part.destroyed = true;
+				foreach (Component part in go.components) {
+					part.destroyed = true;
+					if (part is MonoBehaviour b && b.awake) b.Send("OnDestroy");
+				}
 			}
 		}
 	}
@@ -93,7 +98,13 @@ namespace UnityEngine {
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true)) {
 				if (GetComponent(r.type) == null) AddComponent(r.type);
 			}
-			Component c = (Component)Activator.CreateInstance(type);
+			Screen.constructing = true;
+			Component c;
+			try {
+				c = (Component)Activator.CreateInstance(type);
+			} finally {
+				Screen.constructing = false;
+			}
 			c.gameObject = this;
 			components.Add(c);
 			if (active && c is MonoBehaviour b) b.Wake();
@@ -112,13 +123,15 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// The object itself first, then its children, depth first.
+		/// The object itself first, then its children, depth first; inactive objects are skipped
+		/// unless asked for.
 		/// </summary>
-		public T GetComponentInChildren<T> () {
+		public T GetComponentInChildren<T> (bool includeInactive = false) {
+			if (!active && !includeInactive) return default(T);
 			T found = GetComponent<T>();
 			if (found != null) return found;
 			foreach (Transform child in transform.children) {
-				found = child.gameObject.GetComponentInChildren<T>();
+				found = child.gameObject.GetComponentInChildren<T>(includeInactive);
 				if (found != null) return found;
 			}
 			return default(T);
@@ -136,8 +149,8 @@ namespace UnityEngine {
 			return gameObject.GetComponent<T>();
 		}
 
-		public T GetComponentInChildren<T> () {
-			return gameObject.GetComponentInChildren<T>();
+		public T GetComponentInChildren<T> (bool includeInactive = false) {
+			return gameObject.GetComponentInChildren<T>(includeInactive);
 		}
 	}
 
