@@ -147,8 +147,8 @@ public class Selector : MonoBehaviour {
 
     /// <summary>
     /// Player 2 is random when duplicates are allowed; otherwise it is the other fighter for two,
-    /// or the index saved under "Govno" (default 0, wrapped) for more, the one after player 1's when that is
-    /// player 1's own.
+    /// or the index saved under "Govno" (default 0, wrapped) for more, the one after player 1's
+    /// when that is player 1's own.
     /// </summary>
     public void ApplyCharLocSelection()
     {
