@@ -16,11 +16,11 @@ public class SimpleAI : MonoBehaviour
     public PhysicsScript p1PhysicsScript;
     public PhysicsScript p2PhysicsScript;
 
-    // 1) Jump delay
+    // Jump delay
     private float p1JumpDelay;
     private float p2JumpDelay;
 
-    // 2) Attack deley
+    // Attack delay
     private float p1AttackDelay;
     private float p2AttackDelay;
 
@@ -189,7 +189,7 @@ public class SimpleAI : MonoBehaviour
         }
     }
 
-    // 4) Random attacks and moves
+    // Random attacks and moves
 	// Used from UI Action button
     public void GenerateRandomAttack()
     {
@@ -198,7 +198,7 @@ public class SimpleAI : MonoBehaviour
         {
             if (AIPlayers == Players.Player1 || AIPlayers == Players.Both)
             {
-                // 6) Block ckance
+                // Block chance
                 p1BlockRnd = Random.Range(0, 100);
                 if (p1CanAttack)
                 {
@@ -220,7 +220,7 @@ public class SimpleAI : MonoBehaviour
             }
             if (AIPlayers == Players.Player2 || AIPlayers == Players.Both)
             {
-                // 6) Block ckance
+                // Block chance
                 p2BlockRnd = Random.Range(0, 100);
                 if (p2CanAttack)
                 {

@@ -38,7 +38,7 @@ public class FightTests : SceneTest {
 		Frames(1);
 	}
 
-	// Job 12, and the AI's fake input relayed by InputInterface (job 10).
+	// The AI's fake input is relayed by InputInterface.
 	[Fact]
 	public void ComputerClosesInJumpsAndAttacks () {
 		f.ai.jumpDelay = 0.3f;
@@ -78,7 +78,6 @@ public class FightTests : SceneTest {
 		Assert.Equal(attacks, AnyPressed(f.p2Input));
 	}
 
-	// Job 10.
 	[Fact]
 	public void ArrowKeyBecomesOnePressOfTheControllersButton () {
 		Begin();
@@ -107,7 +106,6 @@ public class FightTests : SceneTest {
 		Assert.Equal(axis, Axis(f.p1Input, true).axisRaw);
 	}
 
-	// Job 7.
 	[Fact]
 	public void GuideStopsTimeUntilAnyKey () {
 		f.gui.showGuide = true;
@@ -152,7 +150,6 @@ public class FightTests : SceneTest {
 		Assert.Equal(6, PlayerPrefs.GetInt("Govno"));
 	}
 
-	// Job 8.
 	[Theory]
 	[InlineData(-1, 1, false)]
 	[InlineData(2, 3, true)]
@@ -196,7 +193,6 @@ public class FightTests : SceneTest {
 		Assert.Equal(0, PlayerPrefs.GetInt("Best Score"));
 	}
 
-	// Job 9.
 	[Fact]
 	public void PauseButtonTogglesTimeAndALossGoesBackToTheMenu () {
 		Frames(1);
@@ -212,7 +208,6 @@ public class FightTests : SceneTest {
 		Assert.Equal("menu", Application.loadedLevelName);
 	}
 
-	// Job 6.
 	[Fact]
 	public void LoggerWritesOneLineAnEvent () {
 		Begin();

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 11. The screen is 1280 x 720, so the knob's radius is 45.
+// The screen is 1280 x 720, so the knob's radius is 45.
 public class JoystickTests : SceneTest {
 	NGameMenu menu;
 	Joystick stick;

@@ -4,7 +4,6 @@ using Xunit;
 
 public class MenuTests : SceneTest {
 
-	// Job 1.
 	[Theory]
 	[InlineData(-1, "0")]
 	[InlineData(7, "7")]
@@ -17,7 +16,6 @@ public class MenuTests : SceneTest {
 		Assert.Equal(shown, label.text);
 	}
 
-	// Job 13.
 	static void AssertShown (GameObject[] previews, int index) {
 		Assert.True(previews[index].activeSelf);
 		Assert.Single(previews, p => p.activeSelf);
@@ -92,7 +90,6 @@ public class MenuTests : SceneTest {
 		Assert.False(m.selector.allButtons.activeSelf);
 	}
 
-	// Job 14.
 	[Fact]
 	public void LanguageListPicksTheLanguage () {
 		Localization.language = "English";
@@ -120,7 +117,6 @@ public class MenuTests : SceneTest {
 		}
 	}
 
-	// Job 18.
 	SkipMenu Skip () {
 		SkipMenu skip = Script<SkipMenu>();
 		skip.plane = Scenes.Inactive();
@@ -147,7 +143,6 @@ public class MenuTests : SceneTest {
 		Assert.Null(Application.loadedLevelName);
 	}
 
-	// Job 5.
 	NGameMenu FightWithAds (string level) {
 		NGameMenu menu = Script<NGameMenu>();
 		Scenes.Activate(menu.gameObject, Script<PodpisVMenu>().gameObject);
@@ -189,7 +184,6 @@ public class MenuTests : SceneTest {
 		Assert.Equal(NGameMenu.NGameMenuState.Fight, menu.State);
 	}
 
-	// Job 4.
 	[Fact]
 	public void ClosingTheDisconnectNoticeAsksForAnAd () {
 		Disconnect notice = Script<Disconnect>();

@@ -6,7 +6,6 @@ using Xunit;
 
 public class ScriptTests : SceneTest {
 
-	// Job 2.
 	[Fact]
 	public void FighterStatsArePointsTimesTheirStep () {
 		CharacterScript stats = Script<CharacterScript>();
@@ -17,7 +16,6 @@ public class ScriptTests : SceneTest {
 		Assert.Equal(2f, stats.GetPower(), 5);
 	}
 
-	// Job 3.
 	[Fact]
 	public void ReflectionFindsClassesAndMembersInAnyAssembly () {
 		Type found;
@@ -40,7 +38,7 @@ public class ScriptTests : SceneTest {
 		Assert.Null(CustomReflection.GetFieldLikeJesus(typeof(GUICtrl), "noSuchField"));
 	}
 
-	// Job 15. The strip sits under a root scaled to 0.002, as NGUI's root is.
+	// The strip sits under a root scaled to 0.002, as NGUI's root is.
 	LevelsScrolBar Strip (float min) {
 		LevelsScrolBar strip = Script<LevelsScrolBar>();
 		strip.transform.localScale = Vector3.one * 0.002f;
@@ -84,7 +82,6 @@ public class ScriptTests : SceneTest {
 		Assert.Equal(x, strip.transform.position.x);
 	}
 
-	// Job 17.
 	[Fact]
 	public void TutorialArrowsAndJoystickFollowTheSteps () {
 		Jousteck joystick = Script<Jousteck>();
@@ -145,7 +142,7 @@ public class ScriptTests : SceneTest {
 		Assert.False(end.gameObject);
 	}
 
-	// Job 19. Frames of a quarter second over the first, one-second cooldown, until a quarter is
+	// Frames of a quarter second over the first, one-second cooldown, until a quarter is
 	// left.
 	SpriteCooldown QuarterLeft () {
 		SpriteCooldown cooldown = Script<SpriteCooldown>();
