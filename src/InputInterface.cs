@@ -33,7 +33,7 @@ public class InputInterface : MonoBehaviour {
 	
 	
 	
-	public static InputInterface xz;
+	public static InputInterface Instance;
 	[HideInInspector]
 	public Joystick jstck;
 	private PhysicsScript p1PhysicsScript;
@@ -48,7 +48,7 @@ public class InputInterface : MonoBehaviour {
 	
 	void Awake () {
 		// The static reference points to the most recently awakened instance.
-		xz = this;
+		Instance = this;
 		
 		jstck = this.gameObject.GetComponent<Joystick>();
 		UFE.OnGameBegin	+= new UFE.GameBeginHandler(this.OnGameBegin);

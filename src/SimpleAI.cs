@@ -229,7 +229,7 @@ public class SimpleAI : MonoBehaviour
                     if (p2BlockRnd >= blockChance || p2PhysicsScript.IsJumping() || p1Controls.isBlocking)    // Block chance realization
                     {
                         string key = p2AttackButtonNames[Random.Range(0, p2AttackButtonNames.Count)];
-                        InputInterface.xz.ButtonPress(InputInterface.xz.p2AttackButtons, key);
+                        InputInterface.Instance.ButtonPress(InputInterface.Instance.p2AttackButtons, key);
                     }
                 }
             }
@@ -241,14 +241,14 @@ public class SimpleAI : MonoBehaviour
         if (player == Players.Player1)
         {
             if (p1Controls.currentState != PossibleStates.Down)
-                InputInterface.xz.p1FakeInput.horizontal = MoveDirection(Players.Player1);
-            else InputInterface.xz.p1FakeInput.horizontal = 0;
+                InputInterface.Instance.p1FakeInput.horizontal = MoveDirection(Players.Player1);
+            else InputInterface.Instance.p1FakeInput.horizontal = 0;
         }
         else
         {
             if (p2Controls.currentState != PossibleStates.Down)
-                InputInterface.xz.p2FakeInput.horizontal = MoveDirection(Players.Player2);
-            else InputInterface.xz.p2FakeInput.horizontal = 0;
+                InputInterface.Instance.p2FakeInput.horizontal = MoveDirection(Players.Player2);
+            else InputInterface.Instance.p2FakeInput.horizontal = 0;
         }
     }
 
@@ -256,11 +256,11 @@ public class SimpleAI : MonoBehaviour
     {
         if (player == Players.Player1 && p1Controls.currentState != PossibleStates.Down)
         {
-            InputInterface.xz.MoveUD(p1InputController, 1);
+            InputInterface.Instance.MoveUD(p1InputController, 1);
         }
         else if (p2Controls.currentState != PossibleStates.Down)
         {
-            InputInterface.xz.MoveUD(p2InputController, 1);
+            InputInterface.Instance.MoveUD(p2InputController, 1);
         }
     }
 
