@@ -9,10 +9,10 @@ public class InputInterface : MonoBehaviour {
 	/// </summary>
 	public class TrickBool
 	{
-		public	bool bl;
+		public	bool pressed;
 		public TrickBool(bool b)
 		{
-			bl = b;
+			pressed = b;
 		}
 	}
 	
@@ -95,9 +95,9 @@ public class InputInterface : MonoBehaviour {
 	{
 		foreach(KeyValuePair<string, TrickBool> kvp in p1AttackButtons)
 		{
-			if (kvp.Value.bl == true)
+			if (kvp.Value.pressed == true)
 			{
-				kvp.Value.bl = false;
+				kvp.Value.pressed = false;
 				
 				foreach(KeyValuePair<InputReferences,InputEvents> key in p1InputController.inputs)
 				{
@@ -112,9 +112,9 @@ public class InputInterface : MonoBehaviour {
 		
 		foreach(KeyValuePair<string, TrickBool> kvp in p2AttackButtons)
 		{
-			if (kvp.Value.bl == true)
+			if (kvp.Value.pressed == true)
 			{
-				kvp.Value.bl = false;
+				kvp.Value.pressed = false;
 				
 				foreach(KeyValuePair<InputReferences,InputEvents> key in p2InputController.inputs)
 				{
@@ -184,29 +184,29 @@ public class InputInterface : MonoBehaviour {
 	}
 	public void P1Button1Press(){
 		// Throws until OnGameBegin has added this button name.
-		p1AttackButtons["P1Button1"].bl = true;
+		p1AttackButtons["P1Button1"].pressed = true;
 	}
 	public void P1Button2Press(){
-		p1AttackButtons["P1Button2"].bl = true;
+		p1AttackButtons["P1Button2"].pressed = true;
 		
 	}
 	
 	public void P1Button3Press(){
-		p1AttackButtons["P1Button3"].bl = true;
+		p1AttackButtons["P1Button3"].pressed = true;
 		
 	}
 	
 	public void P1Button4Press(){
-		p1AttackButtons["P1Button4"].bl = true;
+		p1AttackButtons["P1Button4"].pressed = true;
 		
 	}
 	
 	public void P1Button5Press(){
-		p1AttackButtons["P1Button5"].bl = true;
+		p1AttackButtons["P1Button5"].pressed = true;
 	}
 	
 	public void P1Button6Press(){
-		p1AttackButtons["P1Button6"].bl = true;
+		p1AttackButtons["P1Button6"].pressed = true;
 	
 	}
 	
@@ -269,7 +269,7 @@ public class InputInterface : MonoBehaviour {
 	
 	public void ButtonPress(Dictionary<string, TrickBool> dict, string buttName)
 	{
-		dict[buttName].bl = true;
+		dict[buttName].pressed = true;
 	}
 	
 	void UpdateInappButtons(){

@@ -88,7 +88,7 @@ public class FightTests : SceneTest {
 		Input.keys.Clear();
 		Frames(1);
 		Assert.True(button1.button);
-		Assert.False(f.input.p1AttackButtons["P1Button1"].bl);
+		Assert.False(f.input.p1AttackButtons["P1Button1"].pressed);
 		button1.button = false;
 		Frames(1);
 		Assert.False(button1.button);
