@@ -23,7 +23,7 @@ public class Joystick : MonoBehaviour {
 	private Rect joyBGrct;
 	private Rect joyFGrct;
 	
-	private JoysticInput tmp;
+	private JoysticInput stickInput;
 	
 	private Vector2 bgpos;
 	private Vector2 fgpos;
@@ -43,9 +43,9 @@ public class Joystick : MonoBehaviour {
 		public float vertical;
 		public float horizontal;
 		
-		public JoysticInput(float p1, float p2 ){
-			vertical = p1;
-			horizontal = p2;
+		public JoysticInput(float vert, float hor ){
+			vertical = vert;
+			horizontal = hor;
 		}
 	}
 	
@@ -62,20 +62,20 @@ public class Joystick : MonoBehaviour {
 		// In the editor only the mouse pass runs: the touch pass would release the stick, as it
 		// finds no touch, since both share isActive.
 		if(!Application.isEditor){
-			tmp = CheckJoysticInput();
+			stickInput = CheckJoysticInput();
 		}
 		if(isActive){
-			hor = tmp.horizontal;
-			vert = tmp.vertical;
+			hor = stickInput.horizontal;
+			vert = stickInput.vertical;
 		} else {
 			hor = 0f;
 			vert = 0f;
 		} 
 		if(Application.isEditor){
-			tmp = DemoMode();
+			stickInput = DemoMode();
 			if(isActive){
-				hor = tmp.horizontal;
-				vert = tmp.vertical;
+				hor = stickInput.horizontal;
+				vert = stickInput.vertical;
 			} else {
 				hor = 0f;
 				vert = 0f;
@@ -128,11 +128,11 @@ public class Joystick : MonoBehaviour {
 				// Vector2.Angle is unsigned, so the cosine's sign gives direction. Dividing by sin
 				// 45° lets a 45° diagonal reach ±1 on both axes; larger values are clamped. Full
 				// drag at 30° above right: horizontal 1, vertical 0.5/0.707 ≈ 0.71.
-				float xL = Mathf.Cos(Vector2.Angle(Vector2.right, (fgpos - bgpos)) * Mathf.Deg2Rad)/Mathf.Sin(45 * Mathf.Deg2Rad);
-				movement.horizontal = offsetCoef * (Mathf.Abs(xL) > 1 ? Mathf.Sign(xL) : xL );
+				float horizontalCos = Mathf.Cos(Vector2.Angle(Vector2.right, (fgpos - bgpos)) * Mathf.Deg2Rad)/Mathf.Sin(45 * Mathf.Deg2Rad);
+				movement.horizontal = offsetCoef * (Mathf.Abs(horizontalCos) > 1 ? Mathf.Sign(horizontalCos) : horizontalCos );
 			
-				float xR = Mathf.Cos(Vector2.Angle(Vector2.up, (fgpos - bgpos)) * Mathf.Deg2Rad)/Mathf.Sin(45 * Mathf.Deg2Rad);
-				movement.vertical = offsetCoef * (Mathf.Abs(xR) > 1 ? Mathf.Sign(xR) : xR );
+				float verticalCos = Mathf.Cos(Vector2.Angle(Vector2.up, (fgpos - bgpos)) * Mathf.Deg2Rad)/Mathf.Sin(45 * Mathf.Deg2Rad);
+				movement.vertical = offsetCoef * (Mathf.Abs(verticalCos) > 1 ? Mathf.Sign(verticalCos) : verticalCos );
 				
 				// Touch positions count y from the bottom, GUI rects from the top, hence InvertY.
 				joyBGrct = new Rect(bgpos.x - joyBGSize / 2, InvertY(bgpos.y) - joyBGSize / 2, joyBGSize, joyBGSize);
@@ -151,7 +151,7 @@ public class Joystick : MonoBehaviour {
 			if(NGameMenu.Instance.State == NGameMenu.NGameMenuState.Fight){
 				// Same mapping as the touch path, using the left mouse button.
 				if(Input.GetMouseButtonDown(0) && joystickArea.Contains(Input.mousePosition)) {
-					startPos = (Vector2)Input.mousePosition;
+					startPos = Input.mousePosition;
 					currPos = startPos;
 					bgpos = startPos;
 					fgpos = startPos;
@@ -163,18 +163,18 @@ public class Joystick : MonoBehaviour {
 			}
 		} else {
 			if(Input.GetMouseButton(0)) {
-				currPos = (Vector2)Input.mousePosition;
+				currPos = Input.mousePosition;
 				bgpos = startPos;
 				fgpos = startPos + ((currPos-startPos).magnitude <= maxRadius ? (currPos - startPos) : (currPos - startPos).normalized * maxRadius);
 				
 				offset = (fgpos-bgpos).magnitude;
 				offsetCoef = offset/maxRadius;
 				
-				float xL = Mathf.Cos(Vector2.Angle(Vector2.right, (fgpos - bgpos)) * Mathf.Deg2Rad)/Mathf.Sin(45 * Mathf.Deg2Rad);
-				movement.horizontal = offsetCoef * (Mathf.Abs(xL) > 1 ? Mathf.Sign(xL) : xL );
+				float horizontalCos = Mathf.Cos(Vector2.Angle(Vector2.right, (fgpos - bgpos)) * Mathf.Deg2Rad)/Mathf.Sin(45 * Mathf.Deg2Rad);
+				movement.horizontal = offsetCoef * (Mathf.Abs(horizontalCos) > 1 ? Mathf.Sign(horizontalCos) : horizontalCos );
 								
-				float xR = Mathf.Cos(Vector2.Angle(Vector2.up, (fgpos - bgpos)) * Mathf.Deg2Rad)/Mathf.Sin(45 * Mathf.Deg2Rad);
-				movement.vertical = offsetCoef * (Mathf.Abs(xR) > 1 ? Mathf.Sign(xR) : xR );
+				float verticalCos = Mathf.Cos(Vector2.Angle(Vector2.up, (fgpos - bgpos)) * Mathf.Deg2Rad)/Mathf.Sin(45 * Mathf.Deg2Rad);
+				movement.vertical = offsetCoef * (Mathf.Abs(verticalCos) > 1 ? Mathf.Sign(verticalCos) : verticalCos );
 				
 				joyBGrct = new Rect(bgpos.x - joyBGSize / 2, InvertY(bgpos.y) - joyBGSize / 2, joyBGSize, joyBGSize);
 				joyFGrct = new Rect(fgpos.x - joyFGSize / 2, InvertY(fgpos.y) - joyFGSize / 2, joyFGSize, joyFGSize);
@@ -187,9 +187,9 @@ public class Joystick : MonoBehaviour {
 	}
 	public bool CheckNewTouch(Touch[] ts, out Touch tch1){
 		if(Input.touchCount > 0){
-			foreach(Touch i in ts){
-				if(i.phase == TouchPhase.Began && joystickArea.Contains(i.position)){
-					tch1 = i;
+			foreach(Touch touch in ts){
+				if(touch.phase == TouchPhase.Began && joystickArea.Contains(touch.position)){
+					tch1 = touch;
 					return true;
 				}
 			}
@@ -200,32 +200,32 @@ public class Joystick : MonoBehaviour {
 			return false;
 		}
 	}
-	public bool GetTouchByID(int id, out Touch xz){
+	public bool GetTouchByID(int id, out Touch found){
 		if(Input.touchCount > 0){
 			Touch[] tchs = Input.touches;
-			foreach(Touch i in tchs){
-				if(i.fingerId == id){
-					xz = i;
+			foreach(Touch touch in tchs){
+				if(touch.fingerId == id){
+					found = touch;
 					return true;
 				}
 			}
-			xz = new Touch();
+			found = new Touch();
 			return false;
 		} else {
-			xz = new Touch();
+			found = new Touch();
 			return false;
 		}
 	}
 	
-	private float InvertY(float i){
-		return (float)Screen.height - i;
+	private float InvertY(float y){
+		return Screen.height - y;
 	}
-	private Vector2 InvertY(Vector2 i){
-		i.y = (float)Screen.height - i.y;
-		return i;
+	private Vector2 InvertY(Vector2 point){
+		point.y = Screen.height - point.y;
+		return point;
 	}
-	private Vector3 InvertY(Vector3 i){
-		i.y = (float)Screen.height - i.y;
-		return i;
+	private Vector3 InvertY(Vector3 point){
+		point.y = Screen.height - point.y;
+		return point;
 	}
 }
