@@ -83,7 +83,7 @@ public class Selector : MonoBehaviour {
 
     private int selectedChar;
     private int selectedLoc;
-    private int countChars;
+    private int shownCharProt;
 
     private Color selectedColor = Color.white;
     private Color deselectedColor = new Color(1f, 1f, 1f, 0.3f);
@@ -235,14 +235,14 @@ public class Selector : MonoBehaviour {
         {
             chars[i] = globalInf.characters[i].characterPrefab;
         }
-        countChars = Random.Range(0, chars.Length);
+        shownCharProt = Random.Range(0, chars.Length);
         // Rerolls until the index is not 4; with exactly five fighters and one of them at 4 that
         // index is never chosen, and with a single fighter the loop still ends because
         // Random.Range(0, 1) is 0.
         do {
-            countChars = Random.Range(0, chars.Length);
+            shownCharProt = Random.Range(0, chars.Length);
         }
-        while(countChars == 4);
+        while(shownCharProt == 4);
 
         locations = new GameObject[globalInf.stages.Length];
         for (int i = 0; i < globalInf.stages.Length; i++)
@@ -267,7 +267,7 @@ public class Selector : MonoBehaviour {
             {
                 charInsts[i].SetActive(false);
             }
-            if(i != countChars)
+            if(i != shownCharProt)
             {
                 charInstsProt[i].SetActive(false);
             }
