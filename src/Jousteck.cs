@@ -5,7 +5,7 @@ public class Jousteck : MonoBehaviour {
 
 	public Animator firststrelkaaninamator;
 
-	private Animator JoysteakAnimator;
+	private Animator joystickAnimator;
 	
 	private float timer; 
 
@@ -17,7 +17,7 @@ public class Jousteck : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		timer = 0.6f;
-		JoysteakAnimator = this.gameObject.GetComponent<Animator> ();
+		joystickAnimator = this.gameObject.GetComponent<Animator> ();
 		Instantiate (particles, new Vector3 (-5f, 0.5f, 0f), Quaternion.identity);
 
 	}
@@ -28,7 +28,7 @@ public class Jousteck : MonoBehaviour {
 	if (timer > 0)
 			timer -= Time.deltaTime;
 		else
-		JoysteakAnimator.SetTrigger("go");
+		joystickAnimator.SetTrigger("go");
 	}
 
 	public void NextButton(){
