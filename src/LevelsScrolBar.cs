@@ -48,7 +48,7 @@ public class LevelsScrolBar : MonoBehaviour {
 			Vector3 calculate = Input.mousePosition - lastMousePosition;
 			// Per-frame drag delta scaled by screen height: sense 5, height 1000, a 100-pixel drag
 			// moves 0.5.
-			rSense = (float) sense/ (float)Screen.height;
+			rSense = sense / Screen.height;
 			toReturn = calculate.x * rSense;
 			lastMousePosition = Input.mousePosition;
 		}
@@ -61,8 +61,8 @@ public class LevelsScrolBar : MonoBehaviour {
 		Vector3 toBe = transform.position + new Vector3(value, 0f, 0f);
 		toBe.x = Mathf.Clamp(toBe.x, min, max);
 		transform.position = toBe;
-		foreach(UITexture i in current){
-			Resize(i);
+		foreach(UITexture item in current){
+			Resize(item);
 		}
 	}
 	private void Resize(UITexture item){
