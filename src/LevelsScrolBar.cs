@@ -30,7 +30,7 @@ public class LevelsScrolBar : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Same 0.002 factor as Scale; on a 1000-pixel-wide screen items within 0.4 of x = 0 stay
+		// 0.002 is the UI root's scale; on a 1000-pixel-wide screen items within 0.4 of x = 0 stay
 		// full size.
 		bigBorder = ((float) Screen.width / 5) * 0.002f;	
 		value = Input.GetAxis("Mouse ScrollWheel");
@@ -53,9 +53,6 @@ public class LevelsScrolBar : MonoBehaviour {
 			lastMousePosition = Input.mousePosition;
 		}
 		return toReturn;
-	}
-	private float Scale(float val) {
-		return val * 0.002f;
 	}
 	private void Scroll(float value){
 		Vector3 toBe = transform.position + new Vector3(value, 0f, 0f);
