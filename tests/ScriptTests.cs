@@ -142,8 +142,7 @@ public class ScriptTests : SceneTest {
 		Assert.False(end.gameObject);
 	}
 
-	// Frames of a quarter second over the first, one-second cooldown, until a quarter is
-	// left.
+	// Frames of a quarter second over the first, one-second cooldown, until a quarter is left.
 	SpriteCooldown QuarterLeft () {
 		SpriteCooldown cooldown = Script<SpriteCooldown>();
 		cooldown.cooldownColor = new Color(1f, 0f, 0f, 1f);
